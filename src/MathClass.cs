@@ -584,10 +584,10 @@ namespace Fractal
             else angle = Math.Atan2(y0, x0);
 
             double r = Math.Sqrt(x0 * x0 + y0 * y0);
-            // The radius is scaled by (N-1)/N before r2 is computed, so r2 uses the scaled radius.
-            // For N = 3 and |z| = 1, r = 0.667 and r2 = 1/(3*0.444) = 0.75.
-            r = r * (N - 1) / N;
+            // z (N-1)/N + 1/(N z^(N-1)): r2 is computed from the unscaled radius, before r is
+            // scaled by (N-1)/N, so the N-th roots of unity stay fixed.
             double r2 = 1.0 / (N * intpow(r, (int)(N - 1)));
+            r = r * (N - 1) / N;
 
             out_x = r * Math.Cos(angle) + r2 * Math.Cos((1 - N) * angle);
             out_y = r * Math.Sin(angle) + r2 * Math.Sin((1 - N) * angle);
@@ -732,7 +732,7 @@ namespace Fractal
                     }
                 case 5:
                     {
-                        MathData.dec_x = (decimal)MathData.general_MJ2 * MathData.dec_x0 * MathData.dec_x0 * MathData.dec_x0 * MathData.dec_x0 * MathData.dec_x0 - (decimal)(MathData.general_MJ3 * 10) * MathData.dec_x0 * MathData.dec_x0 * MathData.dec_x0 * MathData.dec_x0 * MathData.dec_y0 * MathData.dec_y0 + (decimal)(MathData.general_MJ4 * 5) * MathData.dec_x0 * MathData.dec_y0 * MathData.dec_y0 * MathData.dec_y0 * MathData.dec_y0 + MathData.dec_p;
+                        MathData.dec_x = (decimal)MathData.general_MJ2 * MathData.dec_x0 * MathData.dec_x0 * MathData.dec_x0 * MathData.dec_x0 * MathData.dec_x0 - (decimal)(MathData.general_MJ3 * 10) * MathData.dec_x0 * MathData.dec_x0 * MathData.dec_x0 * MathData.dec_y0 * MathData.dec_y0 + (decimal)(MathData.general_MJ4 * 5) * MathData.dec_x0 * MathData.dec_y0 * MathData.dec_y0 * MathData.dec_y0 * MathData.dec_y0 + MathData.dec_p;
                         MathData.dec_y = (decimal)MathData.general_MJ3 * MathData.dec_y0 * MathData.dec_y0 * MathData.dec_y0 * MathData.dec_y0 * MathData.dec_y0 - (decimal)(MathData.general_MJ4 * 10) * MathData.dec_x0 * MathData.dec_x0 * MathData.dec_y0 * MathData.dec_y0 * MathData.dec_y0 + (decimal)(MathData.general_MJ5 * 5) * MathData.dec_x0 * MathData.dec_x0 * MathData.dec_x0 * MathData.dec_x0 * MathData.dec_y0 + MathData.dec_q;
                         break;
                     }

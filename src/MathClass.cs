@@ -43,6 +43,7 @@ namespace Fractal
             Bitmap apic = new Bitmap(MathData.presetWidth, MathData.presetHeight);
             Graphics graphicsNew = Graphics.FromImage(apic);
             graphicsNew.Clear(Color.White);
+            graphicsNew.Dispose();
 
             // tempI is a random value from 0 to 100. It is raised to a per-channel power so that
             // each channel starts at a different place in the colour table.
@@ -72,6 +73,7 @@ namespace Fractal
                         MathData.y0 = MathData.y;
                         if (MathData.r > MathData.m_deep)
                         {	// 判斷繼續進行或中斷。
+                            MathData.th = k;
                             break;
                         }//退出
 
@@ -95,7 +97,9 @@ namespace Fractal
             }//i
             // The image is assigned only after every pixel is set, so a partly drawn picture is
             // never shown.
+            Image oldImage = picBox.Image;
             picBox.Image = apic;
+            oldImage?.Dispose();
         }
 
         // 彩色圖形曼德博型。
@@ -104,6 +108,7 @@ namespace Fractal
             Bitmap apic = new Bitmap(MathData.presetWidth, MathData.presetHeight);
             Graphics graphicsNew = Graphics.FromImage(apic);
             graphicsNew.Clear(Color.White);
+            graphicsNew.Dispose();
             double dp = (double)(MathData.pmax - MathData.pmin) / MathData.presetWidth;
             double dq = (double)(MathData.qmax - MathData.qmin) / MathData.presetHeight;
             int tempI = (int)((double)MathData.rand / MathData.RAND_MAX * 100);
@@ -126,6 +131,7 @@ namespace Fractal
                         MathData.y0 = MathData.y;
                         if (MathData.r > MathData.m_deep)
                         {// 判斷繼續進行或中斷。
+                            MathData.th = k;
                             break;
                         }//退出
                         MathData.th = k;
@@ -142,7 +148,9 @@ namespace Fractal
                     apic.SetPixel(i, j, color);
                 }//j
             }//i
+            Image oldImage = picBox.Image;
             picBox.Image = apic;
+            oldImage?.Dispose();
         }
 
         // 十進位朱莉亞型
@@ -151,6 +159,7 @@ namespace Fractal
             Bitmap apic = new Bitmap(MathData.presetWidth, MathData.presetHeight);
             Graphics graphicsNew = Graphics.FromImage(apic);
             graphicsNew.Clear(Color.White);
+            graphicsNew.Dispose();
             int tempI = (int)((double)MathData.rand / MathData.RAND_MAX * 100);
 
             decimal dp = (MathData.pmax - MathData.pmin) / (MathData.presetWidth - MathData.w_left);
@@ -184,6 +193,7 @@ namespace Fractal
                         MathData.dec_y0 = MathData.dec_y;
                         if (MathData.dec_r > (decimal)MathData.m_deep)
                         {
+                            MathData.th = k;
                             break;
                         }
 
@@ -202,7 +212,9 @@ namespace Fractal
                     apic.SetPixel(i, j, color);
                 }//j
             }//i
+            Image oldImage = picBox.Image;
             picBox.Image = apic;
+            oldImage?.Dispose();
         }
 
 
@@ -212,6 +224,7 @@ namespace Fractal
             Bitmap apic = new Bitmap(MathData.presetWidth, MathData.presetHeight);
             Graphics graphicsNew = Graphics.FromImage(apic);
             graphicsNew.Clear(Color.White);
+            graphicsNew.Dispose();
 
             // These fixed values are converted to dec_p and dec_q, but both are replaced per pixel
             // inside the loop.
@@ -251,6 +264,7 @@ namespace Fractal
                         MathData.dec_y0 = MathData.dec_y;
                         if (MathData.dec_r > (decimal)MathData.m_deep)
                         {
+                            MathData.th = k;
                             break;
                         }
 
@@ -269,7 +283,9 @@ namespace Fractal
                     apic.SetPixel(i, j, color);
                 }//j
             }//i
+            Image oldImage = picBox.Image;
             picBox.Image = apic;
+            oldImage?.Dispose();
         }
 
         // 牛頓法。
@@ -278,6 +294,7 @@ namespace Fractal
             Bitmap apic = new Bitmap(MathData.presetWidth, MathData.presetHeight);
             Graphics graphicsNew = Graphics.FromImage(apic);
             graphicsNew.Clear(Color.White);
+            graphicsNew.Dispose();
             Random RandomObj = new Random();
 
             double dp = (double)((double)(MathData.pmax - MathData.pmin) / MathData.presetWidth);
@@ -311,7 +328,9 @@ namespace Fractal
                     apic.SetPixel(i, j, color);
                 }//j
             }//i
+            Image oldImage = picBox.Image;
             picBox.Image = apic;
+            oldImage?.Dispose();
         }
         #endregion
                 

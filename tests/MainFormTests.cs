@@ -52,8 +52,9 @@ namespace Fractal.Tests
                 Assert.Equal(drawName.StartsWith("Decimal"), MathData.dec_r != 0);
 
                 // 與直接呼叫所選方法的圖相同，且不只一色。
+                // 前一張圖留下的計數不影響第一步就逃逸的點。
                 PictureBox expected = new PictureBox();
-                MathData.th = 0;
+                MathData.th = 7;
                 typeof(MathClass).GetMethod(drawName).Invoke(null, new object[] { expected });
                 HashSet<int> colours = new HashSet<int>();
                 for (int i = 0; i < 32; i++)

@@ -71,9 +71,9 @@ namespace Fractal
                         MathData.r = MathData.x * MathData.x + MathData.y * MathData.y;
                         MathData.x0 = MathData.x;
                         MathData.y0 = MathData.y;
+                        MathData.th = k;
                         if (MathData.r > MathData.m_deep)
                         {	// 判斷繼續進行或中斷。
-                            MathData.th = k;
                             break;
                         }//退出
 
@@ -81,7 +81,6 @@ namespace Fractal
                         {
                             k = (int)MathData.r;
                         }
-                        MathData.th = k;
                     }
                     int th1 = (int)MathData.th;
 
@@ -129,12 +128,11 @@ namespace Fractal
                         MathData.r = MathData.x * MathData.x + MathData.y * MathData.y;
                         MathData.x0 = MathData.x;
                         MathData.y0 = MathData.y;
+                        MathData.th = k;
                         if (MathData.r > MathData.m_deep)
                         {// 判斷繼續進行或中斷。
-                            MathData.th = k;
                             break;
                         }//退出
-                        MathData.th = k;
                     }
                     int th1 = (int)MathData.th;
 
@@ -191,9 +189,9 @@ namespace Fractal
                         MathData.dec_r = MathData.dec_x * MathData.dec_x + MathData.dec_y * MathData.dec_y;
                         MathData.dec_x0 = MathData.dec_x;
                         MathData.dec_y0 = MathData.dec_y;
+                        MathData.th = k;
                         if (MathData.dec_r > (decimal)MathData.m_deep)
                         {
-                            MathData.th = k;
                             break;
                         }
 
@@ -201,7 +199,6 @@ namespace Fractal
                         {
                             k = (int)MathData.r;
                         }
-                        MathData.th = k;
                     }
                     int th1 = (int)MathData.th;
                     MathData.red = (int)MathData.colorRound_table[(((int)intpow(tempI, MathData.rdmTimes_red) % MathData.csMaxColorRoundValue + th1 * MathData.rMover + MathData.trackBarColorMoverValue)) % MathData.csMaxColorRoundValue];
@@ -262,9 +259,9 @@ namespace Fractal
                         MathData.dec_r = MathData.dec_x * MathData.dec_x + MathData.dec_y * MathData.dec_y;
                         MathData.dec_x0 = MathData.dec_x;
                         MathData.dec_y0 = MathData.dec_y;
+                        MathData.th = k;
                         if (MathData.dec_r > (decimal)MathData.m_deep)
                         {
-                            MathData.th = k;
                             break;
                         }
 
@@ -272,7 +269,6 @@ namespace Fractal
                         {
                             k = (int)MathData.r;
                         }
-                        MathData.th = k;
                     }
                     int th1 = (int)MathData.th;
                     MathData.red = (int)MathData.colorRound_table[(((int)intpow(tempI, MathData.rdmTimes_red) % MathData.csMaxColorRoundValue + th1 * MathData.rMover + MathData.trackBarColorMoverValue)) % MathData.csMaxColorRoundValue];

@@ -48,8 +48,8 @@ namespace Fractal
             // tempI is a random value from 0 to 100. It is raised to a per-channel power so that
             // each channel starts at a different place in the colour table.
             int tempI = (int)((double)MathData.rand / MathData.RAND_MAX * 100);
-            double dp = ((double)MathData.pmax - (double)MathData.pmin) / (double)MathData.presetWidth;
-            double dq = ((double)MathData.qmax - (double)MathData.qmin) / (double)MathData.presetHeight;
+            double dp = ((double)MathData.pmax - (double)MathData.pmin) / MathData.presetWidth;
+            double dq = ((double)MathData.qmax - (double)MathData.qmin) / MathData.presetHeight;
             for (int i = MathData.w_left; i < MathData.presetWidth; i++)
             {
                 // The message queue is pumped once per column, so the window stays responsive
@@ -90,7 +90,7 @@ namespace Fractal
                     MathData.green = (int)MathData.colorRound_table[(((int)intpow(tempI, MathData.rdmTimes_green) % MathData.csMaxColorRoundValue + th1 * MathData.rMover + MathData.trackBarColorMoverValue)) % MathData.csMaxColorRoundValue];
                     MathData.blue = (int)MathData.colorRound_table[(((int)intpow(tempI, MathData.rdmTimes_blue) % MathData.csMaxColorRoundValue + th1 * MathData.rMover + MathData.trackBarColorMoverValue))% MathData.csMaxColorRoundValue];
 
-                    System.Drawing.Color color = System.Drawing.Color.FromArgb(MathData.red, MathData.green, MathData.blue);
+                    Color color = Color.FromArgb(MathData.red, MathData.green, MathData.blue);
                     apic.SetPixel(i, j, color);
                 }//j
             }//i
@@ -142,7 +142,7 @@ namespace Fractal
                     MathData.green = (int)MathData.colorRound_table[(((int)intpow(tempI, MathData.rdmTimes_green) % MathData.csMaxColorRoundValue + th1 * MathData.gMover + MathData.trackBarColorMoverValue)) % (MathData.csMaxColorRoundValue - 1)];
                     MathData.blue = (int)MathData.colorRound_table[(((int)intpow(tempI, MathData.rdmTimes_blue) % MathData.csMaxColorRoundValue + th1 * MathData.bMover + MathData.trackBarColorMoverValue)) % (MathData.csMaxColorRoundValue - 1)];
 
-                    System.Drawing.Color color = System.Drawing.Color.FromArgb(MathData.red, MathData.green, MathData.blue);
+                    Color color = Color.FromArgb(MathData.red, MathData.green, MathData.blue);
                     apic.SetPixel(i, j, color);
                 }//j
             }//i
@@ -163,12 +163,12 @@ namespace Fractal
             decimal dp = (MathData.pmax - MathData.pmin) / (MathData.presetWidth - MathData.w_left);
             decimal dq = (MathData.qmax - MathData.qmin) / (MathData.presetHeight - MathData.w_top);
 
-            // The double bounds are converted once. The iteration below then runs entirely in
-            // decimal, trading speed for more digits.
-            MathData.dec_pmax = Convert.ToDecimal(MathData.pmax);
-            MathData.dec_pmin = Convert.ToDecimal(MathData.pmin);
-            MathData.dec_qmax = Convert.ToDecimal(MathData.qmax);
-            MathData.dec_qmin = Convert.ToDecimal(MathData.qmin);
+            // The bounds and c are copied into the decimal fields once. The iteration below then
+            // runs entirely in decimal, trading speed for more digits.
+            MathData.dec_pmax = MathData.pmax;
+            MathData.dec_pmin = MathData.pmin;
+            MathData.dec_qmax = MathData.qmax;
+            MathData.dec_qmin = MathData.qmin;
             MathData.dec_p = Convert.ToDecimal(MathData.p);
             MathData.dec_q = Convert.ToDecimal(MathData.q);
             MathData.dec_dp = (MathData.dec_pmax - MathData.dec_pmin) / MathData.presetWidth;
@@ -190,7 +190,7 @@ namespace Fractal
                         MathData.dec_x0 = MathData.dec_x;
                         MathData.dec_y0 = MathData.dec_y;
                         MathData.th = k;
-                        if (MathData.dec_r > (decimal)MathData.m_deep)
+                        if (MathData.dec_r > MathData.m_deep)
                         {
                             break;
                         }
@@ -205,7 +205,7 @@ namespace Fractal
                     MathData.green = (int)MathData.colorRound_table[(((int)intpow(tempI, MathData.rdmTimes_green) % MathData.csMaxColorRoundValue + th1 * MathData.rMover + MathData.trackBarColorMoverValue)) % MathData.csMaxColorRoundValue];
                     MathData.blue = (int)MathData.colorRound_table[(((int)intpow(tempI, MathData.rdmTimes_blue) % MathData.csMaxColorRoundValue + th1 * MathData.rMover + MathData.trackBarColorMoverValue)) % MathData.csMaxColorRoundValue];
 
-                    System.Drawing.Color color = System.Drawing.Color.FromArgb(MathData.red, MathData.green, MathData.blue);
+                    Color color = Color.FromArgb(MathData.red, MathData.green, MathData.blue);
                     apic.SetPixel(i, j, color);
                 }//j
             }//i
@@ -232,10 +232,10 @@ namespace Fractal
             decimal dp = (MathData.pmax - MathData.pmin) / (MathData.presetWidth - MathData.w_left);
             decimal dq = (MathData.qmax - MathData.qmin) / (MathData.presetHeight - MathData.w_top);
 
-            MathData.dec_pmax = Convert.ToDecimal(MathData.pmax);
-            MathData.dec_pmin = Convert.ToDecimal(MathData.pmin);
-            MathData.dec_qmax = Convert.ToDecimal(MathData.qmax);
-            MathData.dec_qmin = Convert.ToDecimal(MathData.qmin);
+            MathData.dec_pmax = MathData.pmax;
+            MathData.dec_pmin = MathData.pmin;
+            MathData.dec_qmax = MathData.qmax;
+            MathData.dec_qmin = MathData.qmin;
             MathData.dec_p = Convert.ToDecimal(MathData.p);
             MathData.dec_q = Convert.ToDecimal(MathData.q);
             MathData.dec_dp = (MathData.dec_pmax - MathData.dec_pmin) / MathData.presetWidth;
@@ -260,7 +260,7 @@ namespace Fractal
                         MathData.dec_x0 = MathData.dec_x;
                         MathData.dec_y0 = MathData.dec_y;
                         MathData.th = k;
-                        if (MathData.dec_r > (decimal)MathData.m_deep)
+                        if (MathData.dec_r > MathData.m_deep)
                         {
                             break;
                         }
@@ -275,7 +275,7 @@ namespace Fractal
                     MathData.green = (int)MathData.colorRound_table[(((int)intpow(tempI, MathData.rdmTimes_green) % MathData.csMaxColorRoundValue + th1 * MathData.rMover + MathData.trackBarColorMoverValue)) % MathData.csMaxColorRoundValue];
                     MathData.blue = (int)MathData.colorRound_table[(((int)intpow(tempI, MathData.rdmTimes_blue) % MathData.csMaxColorRoundValue + th1 * MathData.rMover + MathData.trackBarColorMoverValue)) % MathData.csMaxColorRoundValue];
 
-                    System.Drawing.Color color = System.Drawing.Color.FromArgb(MathData.red, MathData.green, MathData.blue);
+                    Color color = Color.FromArgb(MathData.red, MathData.green, MathData.blue);
                     apic.SetPixel(i, j, color);
                 }//j
             }//i
@@ -293,8 +293,8 @@ namespace Fractal
             graphicsNew.Dispose();
             Random RandomObj = new Random();
 
-            double dp = (double)((double)(MathData.pmax - MathData.pmin) / MathData.presetWidth);
-            double dq = (double)((double)(MathData.qmax - MathData.qmin) / MathData.presetHeight);
+            double dp = (double)(MathData.pmax - MathData.pmin) / MathData.presetWidth;
+            double dq = (double)(MathData.qmax - MathData.qmin) / MathData.presetHeight;
 
             // The Newton type always covers the whole bitmap from 0, and ignores w_left and w_top.
             for (int i = 0; i < MathData.presetWidth; i++)
@@ -320,7 +320,7 @@ namespace Fractal
                     GetColor(dL1, dL2, dL3,
                         out MathData.red, out MathData.green, out MathData.blue);
 
-                    System.Drawing.Color color = System.Drawing.Color.FromArgb(MathData.red, MathData.green, MathData.blue);
+                    Color color = Color.FromArgb(MathData.red, MathData.green, MathData.blue);
                     apic.SetPixel(i, j, color);
                 }//j
             }//i
@@ -430,8 +430,8 @@ namespace Fractal
 
             // N above 6 recurses on N/2 and squares the result, with one extra factor when N is
             // odd. For N = 7: x^3 is squared to x^6, then multiplied by x. N must not be negative.
-            long k = N >> 1;
-            double x_k = sqr(MathClass.intpow(x, (int)k));
+            int k = N >> 1;
+            double x_k = sqr(intpow(x, k));
             // Compute x^n with n/2 multiplications followed by squaring
             if ((N & 1) == 0) return x_k;
             return x_k * x;
@@ -668,7 +668,7 @@ namespace Fractal
             long result = (long)(d * 255.0 + 0.5);
             if (result < 0) return 0;
             if (result > 255) return 255;
-            return (long)result;
+            return result;
         }
 
         public static void Creat_colorRound_table()
@@ -723,38 +723,38 @@ namespace Fractal
         // 取得方程式的下個循環的解。
         public static void dec_getNextIter(int Times)
         {
-            // This is the same expansion as getNextIter, but in decimal. Each double factor is
-            // cast to decimal before it multiplies.
+            // This is the same expansion as getNextIter, but in decimal. Each int factor becomes
+            // decimal when it multiplies.
             switch (Times)
             {
                 case 2:
                     {
-                        MathData.dec_x = (decimal)MathData.general_MJ2 * MathData.dec_x0 * MathData.dec_x0 - (decimal)MathData.general_MJ3 * MathData.dec_y0 * MathData.dec_y0 + MathData.dec_p;
-                        MathData.dec_y = (decimal)(MathData.general_MJ4 * 2) * MathData.dec_x0 * MathData.dec_y0 + MathData.dec_q;
+                        MathData.dec_x = MathData.general_MJ2 * MathData.dec_x0 * MathData.dec_x0 - MathData.general_MJ3 * MathData.dec_y0 * MathData.dec_y0 + MathData.dec_p;
+                        MathData.dec_y = MathData.general_MJ4 * 2 * MathData.dec_x0 * MathData.dec_y0 + MathData.dec_q;
                         break;
                     }
                 case 3:
                     {
-                        MathData.dec_x = (decimal)MathData.general_MJ2 * MathData.dec_x0 * MathData.dec_x0 * MathData.dec_x0 - (decimal)(MathData.general_MJ3 * 3) * MathData.dec_x0 * MathData.dec_y0 * MathData.dec_y0 + MathData.dec_p;
-                        MathData.dec_y = (decimal)(MathData.general_MJ4 * 3) * MathData.dec_x0 * MathData.dec_x0 * MathData.dec_y0 - (decimal)MathData.general_MJ5 * MathData.dec_y0 * MathData.dec_y0 * MathData.dec_y0 + MathData.dec_q;
+                        MathData.dec_x = MathData.general_MJ2 * MathData.dec_x0 * MathData.dec_x0 * MathData.dec_x0 - MathData.general_MJ3 * 3 * MathData.dec_x0 * MathData.dec_y0 * MathData.dec_y0 + MathData.dec_p;
+                        MathData.dec_y = MathData.general_MJ4 * 3 * MathData.dec_x0 * MathData.dec_x0 * MathData.dec_y0 - MathData.general_MJ5 * MathData.dec_y0 * MathData.dec_y0 * MathData.dec_y0 + MathData.dec_q;
                         break;
                     }
                 case 4:
                     {
-                        MathData.dec_x = (decimal)MathData.general_MJ2 * MathData.dec_x0 * MathData.dec_x0 * MathData.dec_x0 * MathData.dec_x0 - (decimal)(MathData.general_MJ3 * 6) * MathData.dec_x0 * MathData.dec_x0 * MathData.dec_y0 * MathData.dec_y0 + (decimal)MathData.general_MJ4 * MathData.dec_y0 * MathData.dec_y0 * MathData.dec_y0 * MathData.dec_y0 + MathData.dec_p;
-                        MathData.dec_y = (decimal)(MathData.general_MJ5 * 4) * MathData.dec_x0 * MathData.dec_x0 * MathData.dec_x0 * MathData.dec_y0 - (decimal)(MathData.general_MJ5 * 4) * MathData.dec_x0 * MathData.dec_y0 * MathData.dec_y0 * MathData.dec_y0 + MathData.dec_q;
+                        MathData.dec_x = MathData.general_MJ2 * MathData.dec_x0 * MathData.dec_x0 * MathData.dec_x0 * MathData.dec_x0 - MathData.general_MJ3 * 6 * MathData.dec_x0 * MathData.dec_x0 * MathData.dec_y0 * MathData.dec_y0 + MathData.general_MJ4 * MathData.dec_y0 * MathData.dec_y0 * MathData.dec_y0 * MathData.dec_y0 + MathData.dec_p;
+                        MathData.dec_y = MathData.general_MJ5 * 4 * MathData.dec_x0 * MathData.dec_x0 * MathData.dec_x0 * MathData.dec_y0 - MathData.general_MJ5 * 4 * MathData.dec_x0 * MathData.dec_y0 * MathData.dec_y0 * MathData.dec_y0 + MathData.dec_q;
                         break;
                     }
                 case 5:
                     {
-                        MathData.dec_x = (decimal)MathData.general_MJ2 * MathData.dec_x0 * MathData.dec_x0 * MathData.dec_x0 * MathData.dec_x0 * MathData.dec_x0 - (decimal)(MathData.general_MJ3 * 10) * MathData.dec_x0 * MathData.dec_x0 * MathData.dec_x0 * MathData.dec_y0 * MathData.dec_y0 + (decimal)(MathData.general_MJ4 * 5) * MathData.dec_x0 * MathData.dec_y0 * MathData.dec_y0 * MathData.dec_y0 * MathData.dec_y0 + MathData.dec_p;
-                        MathData.dec_y = (decimal)MathData.general_MJ3 * MathData.dec_y0 * MathData.dec_y0 * MathData.dec_y0 * MathData.dec_y0 * MathData.dec_y0 - (decimal)(MathData.general_MJ4 * 10) * MathData.dec_x0 * MathData.dec_x0 * MathData.dec_y0 * MathData.dec_y0 * MathData.dec_y0 + (decimal)(MathData.general_MJ5 * 5) * MathData.dec_x0 * MathData.dec_x0 * MathData.dec_x0 * MathData.dec_x0 * MathData.dec_y0 + MathData.dec_q;
+                        MathData.dec_x = MathData.general_MJ2 * MathData.dec_x0 * MathData.dec_x0 * MathData.dec_x0 * MathData.dec_x0 * MathData.dec_x0 - MathData.general_MJ3 * 10 * MathData.dec_x0 * MathData.dec_x0 * MathData.dec_x0 * MathData.dec_y0 * MathData.dec_y0 + MathData.general_MJ4 * 5 * MathData.dec_x0 * MathData.dec_y0 * MathData.dec_y0 * MathData.dec_y0 * MathData.dec_y0 + MathData.dec_p;
+                        MathData.dec_y = MathData.general_MJ3 * MathData.dec_y0 * MathData.dec_y0 * MathData.dec_y0 * MathData.dec_y0 * MathData.dec_y0 - MathData.general_MJ4 * 10 * MathData.dec_x0 * MathData.dec_x0 * MathData.dec_y0 * MathData.dec_y0 * MathData.dec_y0 + MathData.general_MJ5 * 5 * MathData.dec_x0 * MathData.dec_x0 * MathData.dec_x0 * MathData.dec_x0 * MathData.dec_y0 + MathData.dec_q;
                         break;
                     }
                 default:
                     {
-                        MathData.dec_x = (decimal)MathData.general_MJ2 * MathData.dec_x0 * MathData.dec_x0 - (decimal)MathData.general_MJ3 * MathData.dec_y0 * MathData.dec_y0 + MathData.dec_p;
-                        MathData.dec_y = (decimal)(MathData.general_MJ4 * 2) * MathData.dec_x0 * MathData.dec_y0 + MathData.dec_q;
+                        MathData.dec_x = MathData.general_MJ2 * MathData.dec_x0 * MathData.dec_x0 - MathData.general_MJ3 * MathData.dec_y0 * MathData.dec_y0 + MathData.dec_p;
+                        MathData.dec_y = MathData.general_MJ4 * 2 * MathData.dec_x0 * MathData.dec_y0 + MathData.dec_q;
                         break;
                     }
             }

@@ -160,9 +160,6 @@ namespace Fractal
             graphicsNew.Dispose();
             int tempI = (int)((double)MathData.rand / MathData.RAND_MAX * 100);
 
-            decimal dp = (MathData.pmax - MathData.pmin) / (MathData.presetWidth - MathData.w_left);
-            decimal dq = (MathData.qmax - MathData.qmin) / (MathData.presetHeight - MathData.w_top);
-
             // The bounds and c are copied into the decimal fields once. The iteration below then
             // runs entirely in decimal, trading speed for more digits.
             MathData.dec_pmax = MathData.pmax;
@@ -229,9 +226,6 @@ namespace Fractal
             MathData.q = 0.046;
             int tempI = (int)((double)MathData.rand / MathData.RAND_MAX * 100);
 
-            decimal dp = (MathData.pmax - MathData.pmin) / (MathData.presetWidth - MathData.w_left);
-            decimal dq = (MathData.qmax - MathData.qmin) / (MathData.presetHeight - MathData.w_top);
-
             MathData.dec_pmax = MathData.pmax;
             MathData.dec_pmin = MathData.pmin;
             MathData.dec_qmax = MathData.qmax;
@@ -291,7 +285,6 @@ namespace Fractal
             Graphics graphicsNew = Graphics.FromImage(apic);
             graphicsNew.Clear(Color.White);
             graphicsNew.Dispose();
-            Random RandomObj = new Random();
 
             double dp = (double)(MathData.pmax - MathData.pmin) / MathData.presetWidth;
             double dq = (double)(MathData.qmax - MathData.qmin) / MathData.presetHeight;
@@ -506,17 +499,13 @@ namespace Fractal
                         // multiplied by z once. N must be zero or more.
                         long k = N >> 1;
                         pow(x, y, k, out r_x, out r_y);
-                        double x_k = r_x;
-                        double y_k = r_y;
 
                         // Compute x^n with n/2 multiplications followed by squaring
-                        if ((N & 1) == 0) sqr(x_k, y_k, out out_x, out out_y);
+                        if ((N & 1) == 0) sqr(r_x, r_y, out out_x, out out_y);
                         else
                         {
-                            sqr(x_k, y_k, out r_x, out r_y);
-                            double x_k2 = r_x;
-                            double y_k2 = r_y;
-                            mul(x, y, x_k2, y_k2, out out_x, out out_y);
+                            sqr(r_x, r_y, out r_x, out r_y);
+                            mul(x, y, r_x, r_y, out out_x, out out_y);
                         }
                         break;
                     }
@@ -650,8 +639,7 @@ namespace Fractal
             // inside the table filled by Creat_colorRound_table.
             uint dValue = (uint)(Color0 + k * Gene);
             dValue %= (uint)MathData.csMaxColorRoundValue;
-            ulong value2 = MathData.colorRound_table[dValue];
-            return value2;
+            return MathData.colorRound_table[dValue];
         }
 
         //x 0->csCMaxColorRoundValue

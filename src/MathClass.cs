@@ -11,7 +11,7 @@ namespace Fractal
         #region const
 
         const double eValue = 0.01;
-        public const double PI = 3.1415926535897932384626433832795;
+        public const double PI = Math.PI;
 
         #endregion
 
@@ -342,7 +342,7 @@ namespace Fractal
             // Index rand % 11 picks 3 in four of eleven cases, so cubic roots come up most often.
             // 7 and 8 appear in only one case each.
             int[] iOnceThird = { 3, 3, 3, 3, 4, 4, 5, 5, 6, 7, 8 };
-            MathData.m_ExtractNumber = iOnceThird[MathData.rand % 11];
+            MathData.m_ExtractNumber = iOnceThird[MathData.rand % iOnceThird.Length];
             // The special cubic formula is used only when the order is 3 and a second draw lands
             // in the upper half of the random range.
             MathData.m_IsExtract3Ex = (MathData.m_ExtractNumber == 3 && MathData.rand > (MathData.RAND_MAX >> 1));

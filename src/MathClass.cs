@@ -33,8 +33,8 @@ namespace Fractal
             // The string must be digits only with at least one nonzero digit. "007" passes, while
             // "0" and an empty string fail.
             Regex notNumerical = new Regex("[^0-9]");//半型數字。
-            Regex oneOrfour = new Regex("0*[1-9][0-9]*");
-            return !notNumerical.IsMatch(strNumber) && oneOrfour.IsMatch(strNumber);
+            Regex nonZeroDigit = new Regex("0*[1-9][0-9]*");
+            return !notNumerical.IsMatch(strNumber) && nonZeroDigit.IsMatch(strNumber);
         }
 
         // 彩色圖形朱莉亞型。
